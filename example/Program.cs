@@ -12,8 +12,8 @@ public static class Program
 
     static void ShowGame(UIManager ui) => Print($"{Time.time:0.0}s: {ui.levelText.text}, distance {GameManager.distance:0}, " +
         $"kills {GameManager.killed}, rocket {ui.rockerPercent.text}, life bars {ui.life1.fillAmount:0.00} {ui.life2.fillAmount:0.00} " +
-        $"{ui.life3.fillAmount:0.00}, car icon x {ui.carIcon.localPosition.x:0}, bikes/trucks/flying men/bombs on screen: " +
-        string.Join("/", new[] { "Bike", "Truck", "FlyMan", "Bomb" }.Select(n => GameObject.Find(n) ? "yes" : "no")));
+        $"{ui.life3.fillAmount:0.00}, car icon x {ui.carIcon.localPosition.x:0}, road offset {Scenes.Find<BackGroundMove>().renderer.material.mainTextureOffset.x:0.00}; " +
+        "on screen: " + string.Join(", ", new[] { "Bike", "Truck", "FlyMan", "Bomb", "Bullet", "Explosion", "Wreck" }.Where(n => GameObject.Find(n))));
 
     static float ArmAngle(Player gunner) => 2 * Mathf.Atan2(gunner.shootArm.rotation.z, gunner.shootArm.rotation.w) * 180 / Mathf.PI;
 

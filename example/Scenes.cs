@@ -10,7 +10,7 @@ public static class Scenes
 {
     /// <summary>Length of one frame, in seconds.</summary>
     public const float Step = 1 / 30f;
-    public const int EnemyLayer = 8;
+    const int EnemyLayer = 8;
 
     static Scenes()
     {

@@ -29,8 +29,6 @@ namespace UnityEngine
             float left = Distance(current, target);
             return left <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / left);
         }
-
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
     }
 
     public struct Quaternion
