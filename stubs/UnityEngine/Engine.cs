@@ -36,12 +36,12 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour b in Live<MonoBehaviour>().Where(b => !b.started))
+            foreach (MonoBehaviour b in Live<MonoBehaviour>().Where(b => !b.started && b.gameObject.live))
             {
                 b.started = true;
                 Send(b, "Start");
             }
-            foreach (MonoBehaviour b in Live<MonoBehaviour>().Where(b => b.started))
+            foreach (MonoBehaviour b in Live<MonoBehaviour>().Where(b => b.started && b.gameObject.live))
             {
                 Send(b, "Update");
             }
