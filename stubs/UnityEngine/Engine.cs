@@ -97,21 +97,22 @@ namespace UnityEngine
                     var pair = (boxes[i], boxes[j]);
                     if (boxes[i].Overlaps(boxes[j]) && now.Add(pair) && !touching.Contains(pair))
                     {
-                        Trigger(boxes[i], boxes[j]);
-                        Trigger(boxes[j], boxes[i]);
+                        SendToAll(boxes[i].gameObject, "OnTriggerEnter2D", boxes[j]);
+                        SendToAll(boxes[j].gameObject, "OnTriggerEnter2D", boxes[i]);
                     }
                 }
             }
             touching = now;
         }
 
-        static void Trigger(Collider2D self, Collider2D other)
+        /// <summary>Sends a message to every behaviour of an object while it stays live.</summary>
+        internal static void SendToAll(GameObject g, string method, params object[] args)
         {
-            foreach (MonoBehaviour b in self.gameObject.components.OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
             {
-                if (b.gameObject.live)
+                if (g.live)
                 {
-                    Send(b, "OnTriggerEnter2D", other);
+                    Send(b, method, args);
                 }
             }
         }

@@ -120,10 +120,7 @@ namespace UnityEngine
         {
             if (events.TryGetValue(name, out string method))
             {
-                foreach (MonoBehaviour b in gameObject.components.OfType<MonoBehaviour>().ToList())
-                {
-                    Engine.Send(b, method);
-                }
+                Engine.SendToAll(gameObject, method);
             }
         }
     }
