@@ -24,8 +24,8 @@ public class EnemyDamage : MonoBehaviour
     }
 
     /// <summary>
-    /// Damage lands only while life is positive. Die runs only when life reaches exactly 0. For
-    /// example, maxLife 3 with hits of 1 dies on the third hit.
+    /// Damage lands only while life is positive. Die runs once life reaches 0 or less. For
+    /// example, maxLife 3 with hits of 1 dies on the third hit, and life 1 hit for 2 dies.
     /// </summary>
     public void TakeDamage(int _damage)
     {
@@ -35,7 +35,7 @@ public class EnemyDamage : MonoBehaviour
             Blink();
         }
 
-        if (currentLife == 0)
+        if (currentLife <= 0)
         {
             Die();
         }

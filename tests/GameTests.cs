@@ -213,7 +213,7 @@ public class GameTests
     public void AFlyingManSoundsTheAirExplosionAndABikeRammingACarDies()
     {
         var game = Begin.Game(false);
-        var flyer = StillFlyer(game, 5, 2, 2);
+        var flyer = StillFlyer(game, 5, 2, 1);
         Engine.Frame(Scenes.Step);
         flyer.GetComponent<EnemyDamage>().TakeDamage(2);
         Engine.Frame(Scenes.Step);
