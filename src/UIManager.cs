@@ -95,19 +95,19 @@ public class UIManager : MonoBehaviour
         // PLAYER 1
         if (car1.activeSelf)
         {
-            // Both values are cast to float so a ratio like 30/100 gives 0.3 instead of integer 0.
+            // currentLife is cast to float so a ratio like 30/100 gives 0.3 instead of integer 0.
             // A car that is not active keeps its last shown fill.
-            life1.fillAmount = (float)car1.GetComponent<PlayerDamage>().currentLife / (float)car1.GetComponent<PlayerDamage>().maxLife;
+            life1.fillAmount = (float)car1.GetComponent<PlayerDamage>().currentLife / car1.GetComponent<PlayerDamage>().maxLife;
         }
         // PLAYER 2
         if (car2.activeSelf)
         {
-            life2.fillAmount = (float)car2.GetComponent<PlayerDamage>().currentLife / (float)car2.GetComponent<PlayerDamage>().maxLife;
+            life2.fillAmount = (float)car2.GetComponent<PlayerDamage>().currentLife / car2.GetComponent<PlayerDamage>().maxLife;
         }
         // PLAYER 3
         if (car3.activeSelf)
         {
-            life3.fillAmount = (float)car3.GetComponent<PlayerDamage>().currentLife / (float)car3.GetComponent<PlayerDamage>().maxLife;
+            life3.fillAmount = (float)car3.GetComponent<PlayerDamage>().currentLife / car3.GetComponent<PlayerDamage>().maxLife;
         }
     }
 
